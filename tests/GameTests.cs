@@ -134,12 +134,15 @@ public class GameTests
 	[Fact]
 	public void WinnerName()
 	{
-		Load("gagne");
-		Play("wait 0");
-		Assert.Contains("\" VOTRE NOM \"", Drawn);
-		Play("type Serge");
-		Play("click 700 440");
-		Assert.Equal("Serge", PlayerPrefs.GetString("joueur"));
+		foreach (var name in new[] { "Serge", "Bob" })
+		{
+			WinLevel3();
+			Assert.Contains("\" VOTRE NOM \"", Drawn);
+			Play("type " + name);
+			Play("click 700 440");
+		}
+		Assert.Equal("Bob", PlayerPrefs.GetString("joueur"));
+		Assert.Equal("Serge", PlayerPrefs.GetString("winneur"));
 		Assert.Equal("menu", Level);
 	}
 
@@ -149,11 +152,11 @@ public class GameTests
 		Load("scores");
 		Play("wait 0");
 		Assert.Contains("Pas de meilleur score !", Drawn);
-		PlayerPrefs.SetString("joueur", "Serge");
+		PlayerPrefs.SetString("winneur", "Serge");
 		PlayerPrefs.SetInt("scoreTotal", 4000);
 		Play("wait 0");
 		Assert.Contains("Meilleur score :Serge - 4000", Drawn);
 		Play("click 320 170");
-		Assert.False(PlayerPrefs.HasKey("joueur") || PlayerPrefs.HasKey("scoreTotal"));
+		Assert.False(PlayerPrefs.HasKey("winneur") || PlayerPrefs.HasKey("scoreTotal"));
 	}
 }

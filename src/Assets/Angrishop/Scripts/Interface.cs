@@ -63,6 +63,10 @@ public class Interface : MonoBehaviour {
 			if(GUI.Button(new Rect (660, 420, 100, 50), "Valider"))
 			{
 				PlayerPrefs.SetString("joueur",nomJoueur);
+				if(PlayerPrefs.GetString("winneur") == "")
+				{
+					PlayerPrefs.SetString("winneur",nomJoueur);
+				}
 				Application.LoadLevel("menu");
 				
 				PlayerPrefs.DeleteKey("score1");

@@ -53,6 +53,8 @@ public class lancer : MonoBehaviour {
 		touchePerso = 0;
 		
 		enAttente = true;
+		
+		nomJoueur = ""; // typed on the gagne screen
 	}
 	
 	// Update is called once per frame

@@ -24,7 +24,7 @@ public class sceneScore : MonoBehaviour {
 		
 		if(PlayerPrefs.HasKey("scoreTotal"))
 		{
-			GUI.Label(new Rect(300, 250, 500, 500), "Meilleur score :" + PlayerPrefs.GetString("joueur")+ " - " + PlayerPrefs.GetInt("scoreTotal"));
+			GUI.Label(new Rect(300, 250, 500, 500), "Meilleur score :" + PlayerPrefs.GetString("winneur")+ " - " + PlayerPrefs.GetInt("scoreTotal"));
 		}
 		else
 		{
